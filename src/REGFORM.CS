@@ -615,6 +615,7 @@ namespace RegisterZALVAVIA
 		public static bool CheckRegistration(string regProductName, string productRegPath, bool expired, out bool timedOut)
 		{
 			string name, company, regStr, valKey, regMask;
+			ProductRegPath = productRegPath;
 			GetCurrentRegistrationInfo(out name, out company, out regStr, out valKey, out regMask);
 			RegProductName = regProductName;
 
