@@ -11,13 +11,15 @@ namespace RegisterZALVAVIA.Tests
 {
 	// Answers the program's windows in the order they come up, from a WinForms timer on the
 	// test's own thread, and notes each one's caption and message; a window that no step is
-	// left for is cancelled, so that no test hangs on a modal dialog.
+	// left for is cancelled, and one left open for 20 seconds is closed, so that no test hangs
+	// on a modal dialog.
 	public class Dialogs : IDisposable
 	{
 		public readonly List<string> Seen = new List<string>();
 		readonly Queue<Action<Form>> steps;
 		readonly Timer timer = new Timer { Interval = 100 };
 		Form last;
+		DateTime shown;
 
 		public Dialogs(params Action<Form>[] steps)
 		{
@@ -29,9 +31,12 @@ namespace RegisterZALVAVIA.Tests
 		void Tick(object sender, EventArgs e)
 		{
 			Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+			if (top != null && top == last && DateTime.Now - shown > TimeSpan.FromSeconds(20))
+				top.Close();
 			if (top == null || top == last)
 				return;
 			last = top;
+			shown = DateTime.Now;
 			FieldInfo message = top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 			Seen.Add(top.Text + "\n" + (message == null ? "" : message.GetValue(top)));
 			top.BeginInvoke(steps.Count > 0 ? steps.Dequeue() : Click("Cancel", "No", "OK"), top);
@@ -39,7 +44,13 @@ namespace RegisterZALVAVIA.Tests
 
 		public static Action<Form> Click(params string[] texts)
 		{
-			return f => f.Controls.OfType<Button>().First(b => texts.Contains(b.Text.Replace("&", ""))).PerformClick();
+			return f => {
+				Button button = f.Controls.OfType<Button>().FirstOrDefault(b => texts.Contains(b.Text.Replace("&", "")));
+				if (button == null)
+					f.Close();
+				else
+					button.PerformClick();
+			};
 		}
 
 		public static Control Find(Form form, string name)
@@ -58,7 +69,7 @@ namespace RegisterZALVAVIA.Tests
 	// program the same key in memory.
 	public abstract class ProductKey : IDisposable
 	{
-		protected readonly string Path = @"Software\RegisterZALVAVIA.Tests\" + Guid.NewGuid().ToString("N") + @"\";
+		protected readonly string Path = @"Software\RegisterZALVAVIA.Tests." + Guid.NewGuid().ToString("N") + @"\";
 		protected readonly RegistryKey Key;
 
 		protected ProductKey()

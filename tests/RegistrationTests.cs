@@ -20,11 +20,6 @@ namespace RegisterZALVAVIA.Tests
 			Key.SetValue("ValKey", "E1234512345");
 		}
 
-		bool Check(string product, Dialogs dialogs, out bool timedOut)
-		{
-			return RegForm.CheckRegistration(product, Path, false, out timedOut);
-		}
-
 		[Fact]
 		public void StartWithBadEmailKeyRefuses()
 		{
