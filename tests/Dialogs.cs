@@ -65,7 +65,7 @@ namespace RegisterZALVAVIA.Tests
 	}
 
 	// A product key of the test's own under HKEY_CURRENT_USER, as the product's installer leaves it.
-	// Its path ends in "\\" as Main makes it, so that Mono's registry hands the test and the
+	// Its path ends in a backslash as Main makes it, so that Mono's registry hands the test and the
 	// program the same key in memory.
 	public abstract class ProductKey : IDisposable
 	{

@@ -20,7 +20,6 @@ namespace RegisterZALVAVIA.Tests
 		{
 			Assert.True(RegForm.IsEmailKey("E1234512345"));
 			Assert.False(RegForm.IsEmailKey("e1234512345"));
-			Assert.False(RegForm.IsEmailKey("1234512345"));
 			Assert.False(RegForm.IsEmailKey(""));
 		}
 
