@@ -236,7 +236,7 @@ namespace RegisterZALVAVIA
 			this.buttonEmailReg.Size = new System.Drawing.Size(74, 24);
 			this.buttonEmailReg.TabIndex = 16;
 			this.buttonEmailReg.Text = "Email Reg.";
-			this.buttonEmailReg.Click += new System.EventHandler(this.button3_Click);
+			this.buttonEmailReg.Click += new System.EventHandler(this.buttonEmailReg_Click);
 			// 
 			// linkLabel1
 			// 
@@ -668,7 +668,7 @@ namespace RegisterZALVAVIA
 				return false;
 		}
 
-		private void button3_Click(object sender, System.EventArgs e)
+		private void buttonEmailReg_Click(object sender, System.EventArgs e)
 		{
 			string msgText = "Name: "+NameEdit.Text+",  Company: "+CompanyEdit.Text+",  Reg:"+RegNoEdit.Text;
 			if (RegNoEdit.Text == "")
