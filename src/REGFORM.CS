@@ -325,15 +325,13 @@ namespace RegisterZALVAVIA
 		public static string GetRegistryValue(RegistryKey subKey, string name, string defaultValue)
 		{
 			object regValue;
-			string regValueStr;
 
 			regValue=subKey.GetValue(name);
 			if (regValue == null)
 				return defaultValue;
 			else                         
 			{
-				regValueStr=(string) regValue;  //Can also check the RegistryValueKind enumeration
-				return regValueStr;
+				return (string) regValue;  //Can also check the RegistryValueKind enumeration
 			}
 		}
 
